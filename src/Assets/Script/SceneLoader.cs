@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneLoader : MonoBehaviour
+{
+    public string Scene;
+    public void LoadScene()
+    {
+        SceneManager.LoadScene(Scene);
+    }
+    public void Quit()
+    {
+        Application.Quit();
+    }
+}
