@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject from = ((Component)(Object)original).gameObject;
+            GameObject from = (original as Component).gameObject;
             var copy = new GameObject(from.name) { activeSelf = from.activeSelf };
             copy.transform.position = from.transform.position;
             foreach (Component c in from.components.Skip(1)) {
