@@ -114,7 +114,6 @@ public static class Arena
         }
         for (int i = 0; i < frames; i++) {
             Input.held = keys;
-            Input.down = i == 0 ? keys : new HashSet<KeyCode>();
             Engine.Frame();
         }
     }

@@ -32,10 +32,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        // set by the host before each frame: the keys held, and those held for the first frame
-        public static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        // set by the host before each frame: the keys held
+        public static HashSet<KeyCode> held = new HashSet<KeyCode>();
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     }
 
     public static class Application

@@ -53,7 +53,7 @@ public class Player : MonoBehaviour
             }
 
             // Ulti batterino
-            if(Input.GetKeyDown(KeyCode.C) && TimeToDT == 0){
+            if(Input.GetKey(KeyCode.C) && TimeToDT == 0){
                 Bossman.state = "decay";
                 Bossman.decaytime = 250;
                 TimeToDT = 25;
