@@ -112,10 +112,8 @@ public static class Arena
                 return;
             }
         }
-        for (int i = 0; i < frames; i++) {
-            Input.held = keys;
-            Engine.Frame();
-        }
+        Input.held = keys;
+        for (int i = 0; i < frames; i++) Engine.Frame();
     }
 
     static void Show()
